@@ -1,4 +1,3 @@
-using IxdaVio.Colors;
 using IxdaVio.Models;
 using System.Diagnostics;
 using System.Windows;

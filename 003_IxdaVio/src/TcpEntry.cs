@@ -49,11 +49,12 @@ namespace IxdaVio
         {
             MIB_TCPROW_EX tcprow = new MIB_TCPROW_EX();
             // GetAddressBytes gives network order, and BitConverter on little-endian Windows packs
-            // it back into the same DWORD the table returned.
+            // it back into the same DWORD the table returned. Ports go back to network order in
+            // the low 16 bits, as the row holds them.
             tcprow.dwLocalAddr = BitConverter.ToUInt32(LocalEndPoint.Address.GetAddressBytes(), 0);
-            tcprow.dwLocalPort = LocalEndPoint.Port;
+            tcprow.dwLocalPort = (ushort)IPAddress.HostToNetworkOrder((short)LocalEndPoint.Port);
             tcprow.dwRemoteAddr = BitConverter.ToUInt32(RemoteEndPoint.Address.GetAddressBytes(), 0);
-            tcprow.dwRemotePort = RemoteEndPoint.Port;
+            tcprow.dwRemotePort = (ushort)IPAddress.HostToNetworkOrder((short)RemoteEndPoint.Port);
             // DELETE_TCB is the only state SetTcpEntry accepts for writing; it tears down the
             // connection.
             tcprow.dwState = MIB_TCP_STATE.DELETE_TCB;

@@ -1,0 +1,8 @@
+namespace IxdaVio.Models
+{
+    public enum MsgState : int
+    {
+        InstallTapDriverSuccess,
+        InstallTapDriverFailure
+    }
+}
