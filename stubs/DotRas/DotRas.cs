@@ -23,8 +23,8 @@ namespace DotRas
 
     public class RasDevice
     {
-        public string Name { get; private set; }
-        public RasDeviceType DeviceType { get; private set; }
+        internal string Name { get; private set; }
+        internal RasDeviceType DeviceType { get; private set; }
 
         public static RasDevice Create(string name, RasDeviceType deviceType)
         {
@@ -46,8 +46,8 @@ namespace DotRas
         internal RasPhoneBook Owner;
         internal string PreSharedKey;
 
-        public string Name { get; private set; }
-        public RasDevice Device { get; private set; }
+        internal string Name { get; private set; }
+        internal RasDevice Device { get; private set; }
         public string PhoneNumber { get; set; }
         public RasVpnStrategy VpnStrategy { get; set; }
         public RasEncryptionType EncryptionType { get; set; }
