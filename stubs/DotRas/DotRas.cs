@@ -144,8 +144,7 @@ namespace DotRas
 
         public void Add(RasEntry item)
         {
-            item.Owner = _owner;
-            _entries.Add(item);
+            Load(item);
             _owner.Save();
         }
 
