@@ -74,6 +74,7 @@ namespace SolteTor
                     }
                     catch
                     {
+                        Application.Exit();
                         return;
                     }
                     if (rasPhoneBook.Entries.Contains(this.VPNName))
@@ -143,6 +144,7 @@ namespace SolteTor
                             }
                             catch
                             {
+                                Application.Exit();
                                 return;
                             }
                         }
@@ -181,6 +183,7 @@ namespace SolteTor
                         }
                         catch
                         {
+                            Application.Exit();
                             return;
                         }
                     }

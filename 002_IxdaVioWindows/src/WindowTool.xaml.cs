@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Management;
 using System.Windows;
 using System.Windows.Controls;
@@ -375,8 +376,8 @@ namespace IxdaVio.Windows
         private void Button3_Click(object sender, RoutedEventArgs e)
         {
             Button3.Content = "正在安装";
-            // The button stays disabled until the callback reports InstallTapDriverSuccess. Only
-            // that branch re-enables it and restores its label.
+            // The button stays disabled until the callback reports InstallTapDriverSuccess or
+            // InstallTapDriverFailure. Both branches re-enable it and restore its label.
             Button3.IsEnabled = false;
             IxdaVio.Service.Service.InstallTapDriver((MsgBase msg) =>
             {
@@ -399,6 +400,8 @@ namespace IxdaVio.Windows
                             box.ShowDialog();
                             break;
                         case MsgState.InstallTapDriverFailure:
+                            Button3.IsEnabled = true;
+                            Button3.Content = "安装驱动";
                             WindowMessageBox box1 = new WindowMessageBox();
                             box1.WindowStartupLocation = WindowStartupLocation.Manual;
                             box1.Left = Auth.LocationX + 290;
@@ -452,20 +455,20 @@ namespace IxdaVio.Windows
 
         private void ButtonCheckService_Click(object sender, RoutedEventArgs e)
         {
+            // The label is set here, on the UI thread, so it shows while the task runs. The cmd run
+            // and each service query and start finish in order on the task's thread; only their
+            // results are shown on the UI thread before the label returns to 启动服务.
+            ButtonCheckService.Content = "正在检测";
             Task.Factory.StartNew(() =>
             {
-                this.Dispatcher.Invoke((Action)(() =>
+                try
                 {
-                    // Everything below runs inside one Dispatcher.Invoke on the UI thread. The cmd
-                    // run and each service start finish in order before the label returns to 启动服务.
-                    ButtonCheckService.Content = "正在检测";
-                    try
+                    // The six commands are joined with "&", so cmd runs each one even if an
+                    // earlier one fails. sc needs the space after "start=". These are the
+                    // short service names behind the display names checked below.
+                    string cmdText = "sc config eventlog start= auto&sc config sstpsvc start= auto&sc config rasauto start= auto&sc config rasman start= auto&sc config policyagent start= auto&sc config tapisrv start= auto";
+                    using (Process p = new Process())
                     {
-                        // The six commands are joined with "&", so cmd runs each one even if an
-                        // earlier one fails. sc needs the space after "start=". These are the
-                        // short service names behind the display names checked below.
-                        string cmdText = "sc config eventlog start= auto&sc config sstpsvc start= auto&sc config rasauto start= auto&sc config rasman start= auto&sc config policyagent start= auto&sc config tapisrv start= auto";
-                        Process p = new Process();
                         p.StartInfo.FileName = "cmd.exe";
                         p.StartInfo.UseShellExecute = false;
                         p.StartInfo.RedirectStandardInput = true;
@@ -478,12 +481,26 @@ namespace IxdaVio.Windows
                         // ReadToEnd below never returns.
                         p.StandardInput.WriteLine("exit");
                         Console.WriteLine(p.StandardOutput.ReadToEnd());
+                        p.WaitForExit();
                     }
-                    catch { }
+                }
+                catch { }
 
-                    if (ISWindowsServiceInstalled("IPsec Policy Agent"))
+                Dictionary<string, bool> installed = new Dictionary<string, bool>();
+                Dictionary<string, bool> started = new Dictionary<string, bool>();
+                Dictionary<string, bool> startedNow = new Dictionary<string, bool>();
+                foreach (string name in new string[] { "IPsec Policy Agent", "Remote Access Connection Manager", "Remote Access Auto Connection Manager", "Secure Socket Tunneling Protocol Service", "Windows Event Log", "Telephony" })
+                {
+                    installed[name] = ISWindowsServiceInstalled(name);
+                    started[name] = installed[name] && ISStart(name);
+                    startedNow[name] = installed[name] && !started[name] && StartService(name);
+                }
+
+                this.Dispatcher.Invoke((Action)(() =>
+                {
+                    if (installed["IPsec Policy Agent"])
                     {
-                        if (ISStart("IPsec Policy Agent"))
+                        if (started["IPsec Policy Agent"])
                         {
                             check1.Text = "已启动";
                             check1.Background = Brushes.SeaGreen;
@@ -493,7 +510,7 @@ namespace IxdaVio.Windows
                             // A start failure of any kind shows 被禁用 ("disabled"). 已启动 means
                             // started and 未安装 means not installed. SeaGreen marks success and
                             // DarkRed any failure.
-                            if (StartService("IPsec Policy Agent"))
+                            if (startedNow["IPsec Policy Agent"])
                             {
                                 check1.Text = "已启动";
                                 check1.Background = Brushes.SeaGreen;
@@ -511,16 +528,16 @@ namespace IxdaVio.Windows
                         check1.Background = Brushes.DarkRed;
                     }
 
-                    if (ISWindowsServiceInstalled("Remote Access Connection Manager"))
+                    if (installed["Remote Access Connection Manager"])
                     {
-                        if (ISStart("Remote Access Connection Manager"))
+                        if (started["Remote Access Connection Manager"])
                         {
                             check3.Text = "已启动";
                             check3.Background = Brushes.SeaGreen;
                         }
                         else
                         {
-                            if (StartService("Remote Access Connection Manager"))
+                            if (startedNow["Remote Access Connection Manager"])
                             {
                                 check3.Text = "已启动";
                                 check3.Background = Brushes.SeaGreen;
@@ -538,16 +555,16 @@ namespace IxdaVio.Windows
                         check3.Background = Brushes.DarkRed;
                     }
 
-                    if (ISWindowsServiceInstalled("Remote Access Auto Connection Manager"))
+                    if (installed["Remote Access Auto Connection Manager"])
                     {
-                        if (ISStart("Remote Access Auto Connection Manager"))
+                        if (started["Remote Access Auto Connection Manager"])
                         {
                             check4.Text = "已启动";
                             check4.Background = Brushes.SeaGreen;
                         }
                         else
                         {
-                            if (StartService("Remote Access Auto Connection Manager"))
+                            if (startedNow["Remote Access Auto Connection Manager"])
                             {
                                 check4.Text = "已启动";
                                 check4.Background = Brushes.SeaGreen;
@@ -565,16 +582,16 @@ namespace IxdaVio.Windows
                         check4.Background = Brushes.DarkRed;
                     }
 
-                    if (ISWindowsServiceInstalled("Secure Socket Tunneling Protocol Service"))
+                    if (installed["Secure Socket Tunneling Protocol Service"])
                     {
-                        if (ISStart("Secure Socket Tunneling Protocol Service"))
+                        if (started["Secure Socket Tunneling Protocol Service"])
                         {
                             check5.Text = "已启动";
                             check5.Background = Brushes.SeaGreen;
                         }
                         else
                         {
-                            if (StartService("Secure Socket Tunneling Protocol Service"))
+                            if (startedNow["Secure Socket Tunneling Protocol Service"])
                             {
                                 check5.Text = "已启动";
                                 check5.Background = Brushes.SeaGreen;
@@ -592,16 +609,16 @@ namespace IxdaVio.Windows
                         check5.Background = Brushes.DarkRed;
                     }
 
-                    if (ISWindowsServiceInstalled("Windows Event Log"))
+                    if (installed["Windows Event Log"])
                     {
-                        if (ISStart("Windows Event Log"))
+                        if (started["Windows Event Log"])
                         {
                             check6.Text = "已启动";
                             check6.Background = Brushes.SeaGreen;
                         }
                         else
                         {
-                            if (StartService("Windows Event Log"))
+                            if (startedNow["Windows Event Log"])
                             {
                                 check6.Text = "已启动";
                                 check6.Background = Brushes.SeaGreen;
@@ -619,16 +636,16 @@ namespace IxdaVio.Windows
                         check6.Background = Brushes.DarkRed;
                     }
 
-                    if (ISWindowsServiceInstalled("Telephony"))
+                    if (installed["Telephony"])
                     {
-                        if (ISStart("Telephony"))
+                        if (started["Telephony"])
                         {
                             check8.Text = "已启动";
                             check8.Background = Brushes.SeaGreen;
                         }
                         else
                         {
-                            if (StartService("Telephony"))
+                            if (startedNow["Telephony"])
                             {
                                 check8.Text = "已启动";
                                 check8.Background = Brushes.SeaGreen;
@@ -749,10 +766,10 @@ namespace IxdaVio.Windows
         //判断IP地址段:是否正确
         public static bool IsRightIP(string strIPadd)
         {
-            if (Regex.IsMatch(strIPadd, @"[0-9]{1,3}\.[0-9]{1,3}\.[0-9]{1,3}\.[0-9]{1,3}"))
+            if (Regex.IsMatch(strIPadd, @"^[0-9]{1,3}\.[0-9]{1,3}\.[0-9]{1,3}\.[0-9]{1,3}$"))
             {
                 string[] strSplit = strIPadd.Split('.');
-                // Six parts are also accepted, and then only the first four are range-checked.
+                // The anchored pattern lets only four parts of digits through to the range check.
                 if ((strSplit.Length == 4) || (strSplit.Length == 6))
                 {
                     if ((int.Parse(strSplit[0]) < 256) && (int.Parse(strSplit[1]) < 256) & (int.Parse(strSplit[2]) < 256) & (int.Parse(strSplit[3]) < 256))

@@ -25,11 +25,19 @@ namespace IxdaVio
         {
             get
             {
-                // The name is looked up once and cached; Process.GetProcessById throws if the
-                // process has already exited.
+                // The name is looked up once and cached. A process that has already exited has
+                // no name and gives an empty one.
                 if (string.IsNullOrEmpty(_processName))
                 {
-                    _processName = Process.GetProcessById(ProcessID).ProcessName;
+                    try
+                    {
+                        using (Process process = Process.GetProcessById(ProcessID))
+                            _processName = process.ProcessName;
+                    }
+                    catch (ArgumentException)
+                    {
+                        return string.Empty;
+                    }
                 }
                 return _processName;
             }

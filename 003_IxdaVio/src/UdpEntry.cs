@@ -19,10 +19,18 @@ namespace IxdaVio
         {
             get
             {
-                // Cached after the first lookup; throws if the process id no longer exists.
+                // Cached after the first lookup; empty if the process id no longer exists.
                 if (string.IsNullOrEmpty(_processName))
                 {
-                    _processName = Process.GetProcessById(ProcessID).ProcessName;
+                    try
+                    {
+                        using (Process process = Process.GetProcessById(ProcessID))
+                            _processName = process.ProcessName;
+                    }
+                    catch (ArgumentException)
+                    {
+                        return string.Empty;
+                    }
                 }
                 return _processName;
             }

@@ -20,6 +20,12 @@ namespace IxdaVio.Tests
         [Fact]
         public void EntriesSortByProcessNameThenStateThenPort()
         {
+            int exited;
+            using (Process gone = Process.Start("true"))
+            {
+                gone.WaitForExit();
+                exited = gone.Id;
+            }
             using (Process sleep = Process.Start("sleep", "60"))
             using (Process tail = Process.Start("tail", "-f /dev/null"))
             {
@@ -30,16 +36,18 @@ namespace IxdaVio.Tests
                     TcpEntry sleepEstab443 = new TcpEntry(MIB_TCP_STATE.ESTAB, loopback, 443, loopback, 5001, sleep.Id);
                     TcpEntry sleepListen = new TcpEntry(MIB_TCP_STATE.LISTEN, loopback, 443, loopback, 5002, sleep.Id);
                     TcpEntry sleepEstab80 = new TcpEntry(MIB_TCP_STATE.ESTAB, loopback, 80, loopback, 5003, sleep.Id);
-                    var tcp = new[] { tailTcp, sleepEstab443, sleepListen, sleepEstab80 }.ToList();
+                    TcpEntry goneTcp = new TcpEntry(MIB_TCP_STATE.ESTAB, loopback, 80, loopback, 5004, exited);
+                    var tcp = new[] { tailTcp, sleepEstab443, goneTcp, sleepListen, sleepEstab80 }.ToList();
                     tcp.Sort();
-                    Assert.Equal(new[] { sleepListen, sleepEstab80, sleepEstab443, tailTcp }, tcp);
+                    Assert.Equal(new[] { goneTcp, sleepListen, sleepEstab80, sleepEstab443, tailTcp }, tcp);
 
                     UdpEntry tailUdp = new UdpEntry(loopback, 53, tail.Id);
                     UdpEntry sleep500 = new UdpEntry(loopback, 500, sleep.Id);
                     UdpEntry sleep67 = new UdpEntry(loopback, 67, sleep.Id);
-                    var udp = new[] { tailUdp, sleep500, sleep67 }.ToList();
+                    UdpEntry goneUdp = new UdpEntry(loopback, 53, exited);
+                    var udp = new[] { tailUdp, sleep500, goneUdp, sleep67 }.ToList();
                     udp.Sort();
-                    Assert.Equal(new[] { sleep67, sleep500, tailUdp }, udp);
+                    Assert.Equal(new[] { goneUdp, sleep67, sleep500, tailUdp }, udp);
                 }
                 finally
                 {

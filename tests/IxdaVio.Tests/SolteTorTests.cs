@@ -86,6 +86,12 @@ namespace IxdaVio.Tests
             Assert.Single(PhoneBook.Split('\n'), line => line.StartsWith("["));
             Assert.Contains("\nPhoneNumber=vpn2.example.org\n", PhoneBook);
             Assert.Contains("\nPreSharedKey=<vpn-preshared-key>\n", PhoneBook);
+
+            // A phonebook that reads but can't be written: SolteTor still exits.
+            string path = Path.Combine(home, ".config/Microsoft/Network/Connections/Pbk/rasphone.pbk");
+            File.Delete(path);
+            File.CreateSymbolicLink(path, "/proc/version");
+            RunSolteTor("1", "vpn1.example.org");
         }
 
         [Fact]
