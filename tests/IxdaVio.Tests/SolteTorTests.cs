@@ -39,9 +39,14 @@ namespace IxdaVio.Tests
             return typeof(SolteTorTests).Assembly.GetCustomAttributes<AssemblyMetadataAttribute>().Single(a => a.Key == key).Value;
         }
 
+        private string PhoneBookPath
+        {
+            get { return Path.Combine(home, ".config/Microsoft/Network/Connections/Pbk/rasphone.pbk"); }
+        }
+
         private string PhoneBook
         {
-            get { return File.ReadAllText(Path.Combine(home, ".config/Microsoft/Network/Connections/Pbk/rasphone.pbk")); }
+            get { return File.ReadAllText(PhoneBookPath); }
         }
 
         private ProcessStartInfo Start(string fileName, params string[] arguments)
@@ -88,9 +93,8 @@ namespace IxdaVio.Tests
             Assert.Contains("\nPreSharedKey=<vpn-preshared-key>\n", PhoneBook);
 
             // A phonebook that reads but can't be written: SolteTor still exits.
-            string path = Path.Combine(home, ".config/Microsoft/Network/Connections/Pbk/rasphone.pbk");
-            File.Delete(path);
-            File.CreateSymbolicLink(path, "/proc/version");
+            File.Delete(PhoneBookPath);
+            File.CreateSymbolicLink(PhoneBookPath, "/proc/version");
             RunSolteTor("1", "vpn1.example.org");
         }
 
@@ -120,7 +124,7 @@ namespace IxdaVio.Tests
         public void NoArgumentsExitsAtOnce()
         {
             RunSolteTor();
-            Assert.False(File.Exists(Path.Combine(home, ".config/Microsoft/Network/Connections/Pbk/rasphone.pbk")));
+            Assert.False(File.Exists(PhoneBookPath));
         }
     }
 }
