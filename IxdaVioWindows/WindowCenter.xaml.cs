@@ -21,12 +21,12 @@ namespace IxdaVio.Windows
         private void UserControl_Loaded(object sender, RoutedEventArgs e)
         {
             tbUser.Text = Auth.user.Name;
-            tbUserNsame.Text = Auth.Group;
+            tbGroup.Text = Auth.Group;
             // UserTraffic is shown as is with a GB suffix; no unit conversion happens here.
-            tbUserNcsame.Text = Auth.UserTraffic + " GB";
-            tbUsercNsame.Text = Auth.NextDueDate;
+            tbTraffic.Text = Auth.UserTraffic + " GB";
+            tbNextDueDate.Text = Auth.NextDueDate;
         }
-        private void BtnLogin_Click(object sender, RoutedEventArgs e)
+        private void BtnBuy_Click(object sender, RoutedEventArgs e)
         {
             // The address goes to the shell, which opens it in the default browser.
             Process.Start("www.vendor.example/u/cart.php");
