@@ -40,7 +40,7 @@ namespace SolteTor
         private string VPNName = "KAILITEC";
         private bool pbkLocal = false;
         private bool autoVPNType = false;
-        private bool useReomteDns = true;
+        private bool useRemoteDns = true;
         private bool RemoteDefaultGateway = false;
         private string CustomDNS = "223.5.5.5";
         private string CustomDNS2 = "223.6.6.6";
@@ -93,7 +93,7 @@ namespace SolteTor
                         rasPhoneBook.Entries[this.VPNName].Options.ReconnectIfDropped = false;
                         // Custom DNS servers are written only when remote DNS is not used;
                         // otherwise the entry's DNS settings are left as they are.
-                        if (!this.useReomteDns)
+                        if (!this.useRemoteDns)
                         {
                             rasPhoneBook.Entries[this.VPNName].DnsAddress = IPAddress.Parse(this.CustomDNS);
                             rasPhoneBook.Entries[this.VPNName].DnsAddressAlt = IPAddress.Parse(this.CustomDNS2);
@@ -127,7 +127,7 @@ namespace SolteTor
                                 item.Options.RequireMSChap2 = false;
                                 item.Options.UsePreSharedKey = false;
                                 item.Options.ReconnectIfDropped = false;
-                                if (!this.useReomteDns)
+                                if (!this.useRemoteDns)
                                 {
                                     item.DnsAddress = IPAddress.Parse(this.CustomDNS);
                                     item.DnsAddressAlt = IPAddress.Parse(this.CustomDNS2);
@@ -167,7 +167,7 @@ namespace SolteTor
                             item.Options.RequireMSChap2 = false;
                             item.Options.UsePreSharedKey = false;
                             item.Options.ReconnectIfDropped = false;
-                            if (!this.useReomteDns)
+                            if (!this.useRemoteDns)
                             {
                                 item.DnsAddress = IPAddress.Parse(this.CustomDNS);
                                 item.DnsAddressAlt = IPAddress.Parse(this.CustomDNS2);
@@ -207,7 +207,6 @@ namespace SolteTor
                         // Dial is synchronous and throws on any dial failure, so the catch below
                         // sends the exception message to the main window in place of "success".
                         rasDialer.Dial();
-                        System.Text.StringBuilder stringBuilder = new StringBuilder();
                         RasConnection[] activeConnections = RasConnection.GetActiveConnections();
                         foreach (RasConnection rasConnection in activeConnections)
                         {
@@ -217,10 +216,10 @@ namespace SolteTor
                                 // The main window is found by its exact title; if it is not open,
                                 // no result is sent but the process still exits.
                                 IntPtr wndHandle = FindWindow(null, "凯立联机加速器");
-                                if (wndHandle != (IntPtr)0)
+                                if (wndHandle != IntPtr.Zero)
                                 {
                                     string sendData = "success";
-                                    byte[] buffersend = System.Text.Encoding.Default.GetBytes(sendData);
+                                    byte[] buffersend = Encoding.Default.GetBytes(sendData);
                                     int count = buffersend.Length;
                                     COPYDATASTRUCT copydata;
                                     // The value 100 in dwData tags the message so the receiving
@@ -246,12 +245,12 @@ namespace SolteTor
                     catch (Exception ex)
                     {
                         IntPtr wndHandle = FindWindow(null, "凯立联机加速器");
-                        if (wndHandle != (IntPtr)0)
+                        if (wndHandle != IntPtr.Zero)
                         {
                             // The failure text is the exception message itself, so its byte length
                             // varies and cbData is computed from it the same way as on success.
-                            string sendData = ex.Message.ToString();
-                            byte[] buffersend = System.Text.Encoding.Default.GetBytes(sendData);
+                            string sendData = ex.Message;
+                            byte[] buffersend = Encoding.Default.GetBytes(sendData);
                             int count = buffersend.Length;
                             COPYDATASTRUCT copydata;
                             copydata.dwData = (IntPtr)100; 
