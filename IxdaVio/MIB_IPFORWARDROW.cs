@@ -31,29 +31,29 @@ namespace IxdaVio
         /// </summary>
         public static implicit operator MIB_IPFORWARDROW(RouteEntry value)
         {
-            MIB_IPFORWARDROW rr_notmal = new MIB_IPFORWARDROW();
-            rr_notmal.dwForwardAge = value.Age;
+            MIB_IPFORWARDROW row = new MIB_IPFORWARDROW();
+            row.dwForwardAge = value.Age;
             // Addresses are packed from network-order bytes, matching how the native DWORD fields
             // store them.
-            rr_notmal.dwForwardDest = BitConverter.ToUInt32(value.Destination.GetAddressBytes(), 0);
-            rr_notmal.dwForwardMask = BitConverter.ToUInt32(value.Mask.GetAddressBytes(), 0);
-            rr_notmal.dwForwardMetric1 = value.Metric1;
-            rr_notmal.dwForwardMetric2 = value.Metric2;
-            rr_notmal.dwForwardMetric3 = value.Metric3;
-            rr_notmal.dwForwardMetric4 = value.Metric4;
-            rr_notmal.dwForwardMetric5 = value.Metric5;
-            rr_notmal.dwForwardNextHop = BitConverter.ToUInt32(value.NextHop.GetAddressBytes(), 0);
-            rr_notmal.dwForwardNextHopAS = value.NextHopAS;
-            rr_notmal.dwForwardPolicy = value.Policy;
-            rr_notmal.dwForwardProto = value.Protocol;
-            rr_notmal.dwForwardType = value.ForwardType;
+            row.dwForwardDest = BitConverter.ToUInt32(value.Destination.GetAddressBytes(), 0);
+            row.dwForwardMask = BitConverter.ToUInt32(value.Mask.GetAddressBytes(), 0);
+            row.dwForwardMetric1 = value.Metric1;
+            row.dwForwardMetric2 = value.Metric2;
+            row.dwForwardMetric3 = value.Metric3;
+            row.dwForwardMetric4 = value.Metric4;
+            row.dwForwardMetric5 = value.Metric5;
+            row.dwForwardNextHop = BitConverter.ToUInt32(value.NextHop.GetAddressBytes(), 0);
+            row.dwForwardNextHopAS = value.NextHopAS;
+            row.dwForwardPolicy = value.Policy;
+            row.dwForwardProto = value.Protocol;
+            row.dwForwardType = value.ForwardType;
             // The interface index is not stored on RouteEntry, so it is resolved from the adapter
             // table on every conversion.
             AdaptersTable adapters = new AdaptersTable();
             // A wrong or unknown interface here gives a row with a bad index, which the native
             // call rejects.
-            rr_notmal.dwForwardIfIndex = adapters.GetAdapterIndex(value.RelatedInterface);
-            return rr_notmal;
+            row.dwForwardIfIndex = adapters.GetAdapterIndex(value.RelatedInterface);
+            return row;
         }
     }
 }
