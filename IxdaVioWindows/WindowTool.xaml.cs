@@ -46,7 +46,7 @@ namespace IxdaVio.Windows
             // the UI thread too.
             Task.Factory.StartNew(() =>
             {
-                this.Dispatcher.Invoke((Action)(() =>
+                this.Dispatcher.Invoke(() =>
                 {
                     try
                     {
@@ -193,7 +193,7 @@ namespace IxdaVio.Windows
                     {
                         PBKLocal.IsChecked = false;
                     }
-                }));
+                });
             });
         }
 
@@ -293,7 +293,7 @@ namespace IxdaVio.Windows
         /// </summary>
         public static bool ISStart(string serviceName)
         {
-            bool bol = true;
+            bool started = true;
             ServiceController[] services = ServiceController.GetServices();
             foreach (ServiceController s in services)
             {
@@ -301,11 +301,11 @@ namespace IxdaVio.Windows
                 {
                     if (s.Status == ServiceControllerStatus.Stopped || s.Status == ServiceControllerStatus.StopPending)
                     {
-                        bol = false;
+                        started = false;
                     }
                 }
             }
-            return bol;
+            return started;
         }
         /// <summary>
         /// Starts the first service whose display name matches, then waits up to 30 seconds for
@@ -383,7 +383,7 @@ namespace IxdaVio.Windows
             {
                 // Dispatcher.Invoke keeps the button and dialog work on the UI thread, whichever
                 // thread raises the callback. States other than the two handled below are ignored.
-                this.Dispatcher.Invoke((Action)(() =>
+                this.Dispatcher.Invoke(() =>
                 {
                     switch (msg.State)
                     {
@@ -412,7 +412,7 @@ namespace IxdaVio.Windows
                             box1.ShowDialog();
                             break;
                     }
-                }));
+                });
             });
         }
 
@@ -496,7 +496,7 @@ namespace IxdaVio.Windows
                     startedNow[name] = installed[name] && !started[name] && StartService(name);
                 }
 
-                this.Dispatcher.Invoke((Action)(() =>
+                this.Dispatcher.Invoke(() =>
                 {
                     if (installed["IPsec Policy Agent"])
                     {
@@ -665,7 +665,7 @@ namespace IxdaVio.Windows
 
                     ButtonCheckService.Content = "启动服务";
 
-                }));
+                });
             });
         }
 
