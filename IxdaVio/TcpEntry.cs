@@ -26,8 +26,8 @@ namespace IxdaVio
             get
             {
                 // The name is looked up once and cached. A process that has already exited has
-                // no name and gives an empty one.
-                if (string.IsNullOrEmpty(_processName))
+                // no name and gives an empty one, cached too so a sort doesn't look it up again.
+                if (_processName == null)
                 {
                     try
                     {
@@ -36,7 +36,7 @@ namespace IxdaVio
                     }
                     catch (ArgumentException)
                     {
-                        return string.Empty;
+                        _processName = string.Empty;
                     }
                 }
                 return _processName;

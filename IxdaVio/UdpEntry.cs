@@ -20,7 +20,7 @@ namespace IxdaVio
             get
             {
                 // Cached after the first lookup; empty if the process id no longer exists.
-                if (string.IsNullOrEmpty(_processName))
+                if (_processName == null)
                 {
                     try
                     {
@@ -29,7 +29,7 @@ namespace IxdaVio
                     }
                     catch (ArgumentException)
                     {
-                        return string.Empty;
+                        _processName = string.Empty;
                     }
                 }
                 return _processName;
